@@ -57,7 +57,7 @@ namespace Plugin
                 .Enrich.WithProperty("SourceName", "plugin")
                 .Enrich.WithProperty("ReleaseVersion", "2.11.3")
                 .Enrich.WithProperty("ReleaseType", "market")
-                .WriteTo.Http("https://logs.vendor.example", batchPostingLimit: 1000)
+                .WriteTo.Http("https://logs.vendor.example", queueLimitBytes: null, logEventsInBatchLimit: 1000)
                 .WriteTo.Sentry(item =>
                 {
                     item.Dsn = "https://PUBLIC_KEY@sentry.vendor.example/PROJECT_ID";
