@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Plugin.BeInTouch.App.Helpers.Config;
 using Plugin.Extension;
 using Resto.Front.Api;
+using Resto.Front.Api.Data.Organization;
 using Serilog;
 using Serilog.Events;
 using Xunit;
@@ -15,10 +19,48 @@ namespace Plugin.Tests
     public class PluginTests
     {
         private readonly RecordingLog log = new RecordingLog();
+        private readonly Operations operations = new Operations();
 
         public PluginTests()
         {
             PluginContext.Log = log;
+            PluginContext.Operations = operations;
+        }
+
+        [Fact]
+        public void StartLogsThroughTheHostWithTokenAndTerminal()
+        {
+            using (new EntryPoint())
+            {
+                Log.Information("{Token:l} {TerminalId:l}");
+                var token = BeInTouchConfigHelper.Load("market").Token;
+                Assert.Equal(new[] { "Info Plugin started.", $"Info {token} {operations.Terminal.Id}" }, log.Entries);
+            }
+        }
+
+        [Fact]
+        public void FailedStartIsLoggedAndRethrown()
+        {
+            var config = Path.Combine(AppContext.BaseDirectory, "Config", "market.json");
+            File.Move(config, config + ".away");
+            try
+            {
+                var e = Assert.Throws<FileNotFoundException>(() => new EntryPoint());
+                Assert.Equal(new[] { $"Error {e.Message} {e.Message}" }, log.Entries);
+            }
+            finally
+            {
+                File.Move(config + ".away", config);
+            }
+        }
+
+        [Fact]
+        public void StopClosesTheLoggerAndTellsTheHost()
+        {
+            new EntryPoint().Dispose();
+            Log.Information("after stop");
+            Assert.Equal("Info Plugin stopped.", log.Entries.Last());
+            Assert.DoesNotContain("Info after stop", log.Entries);
         }
 
         [Fact]
@@ -51,6 +93,17 @@ namespace Plugin.Tests
             public void Error(string message) => Entries.Add("Error " + message);
 
             public void Error(string message, Exception exception) => Entries.Add($"Error {message} {exception.Message}");
+        }
+
+        private sealed class Operations : IOperationService
+        {
+            public readonly Terminal Terminal = new Terminal { Id = Guid.NewGuid() };
+
+            public Terminal GetHostTerminal() => Terminal;
+
+            public TerminalsGroup GetHostTerminalsGroup() => null;
+
+            public Restaurant GetHostRestaurant() => null;
         }
     }
 }
