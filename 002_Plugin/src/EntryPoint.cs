@@ -48,11 +48,11 @@ namespace Plugin
             var token = BeInTouchConfigHelper.Load("market").Token;
             // Null when the host reports no terminal; the property is then logged as null rather
             // than failing.
-            var terminal = PluginContext.Operations.GetHostTerminal()?.Id.ToString();
+            var terminalId = PluginContext.Operations.GetHostTerminal()?.Id.ToString();
 
             Log.Logger = new LoggerConfiguration()
                 .Enrich.WithProperty("Token", token)
-                .Enrich.WithProperty("TerminalId", terminal)
+                .Enrich.WithProperty("TerminalId", terminalId)
                 .Enrich.WithProperty("ProjectName", "iiko-bit")
                 .Enrich.WithProperty("SourceName", "plugin")
                 .Enrich.WithProperty("ReleaseVersion", "2.11.3")
