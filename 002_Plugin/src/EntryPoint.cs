@@ -53,11 +53,11 @@ namespace Plugin
             Log.Logger = new LoggerConfiguration()
                 .Enrich.WithProperty("Token", token)
                 .Enrich.WithProperty("TerminalId", terminalId)
-                .Enrich.WithProperty("ProjectName", "iiko-bit")
-                .Enrich.WithProperty("SourceName", "plugin")
-                .Enrich.WithProperty("ReleaseVersion", "2.11.3")
-                .Enrich.WithProperty("ReleaseType", "market")
-                .WriteTo.Http("https://logs.vendor.example", queueLimitBytes: null, logEventsInBatchLimit: 1000)
+                .Enrich.WithProperty("ProjectName", Consts.ProjectName)
+                .Enrich.WithProperty("SourceName", Consts.SourceName)
+                .Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion)
+                .Enrich.WithProperty("ReleaseType", Consts.ReleaseType)
+                .WriteTo.Http(Consts.ElkUrl, queueLimitBytes: null, logEventsInBatchLimit: 1000)
                 .WriteTo.Sentry(item =>
                 {
                     item.Dsn = "https://PUBLIC_KEY@sentry.vendor.example/PROJECT_ID";
@@ -66,7 +66,7 @@ namespace Plugin
                     item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
                     item.MaxBreadcrumbs = 200;
                     item.Environment = "market";
-                    item.Release = "2.11.3";
+                    item.Release = Consts.ReleaseVersion;
 
                     // Information and above become breadcrumbs, while only Warning and above are
                     // sent as events.
